@@ -217,33 +217,37 @@ namespace BrariVan.Application.Framework.AOM
     /// </summary>
     public class SecurityService
     {
-        private bool _isAdministrator;
-        private HashSet<string> _grantedOperations = new HashSet<string>();
+        private Credentials _credentials;
         private readonly SecurableOperationCollection _registeredOperations = new SecurableOperationCollection();
 
         internal void SignIn(Credentials credentials)
         {
-            using (DBSession session = DBSession.OpenNew(credentials).Connect())
+            _credentials = credentials;
+            if (TechnicianRow() == null)
             {
-                DataTable rows = session.Query("SELECT IsAdministrator, Operations FROM TECHNICIAN WHERE Name = @p0", credentials.TechnicianName);
-                if (rows.Rows.Count == 0)
-                {
-                    throw new ApplicationErrorException(CommandErrorCode.UnknownTechnician, credentials.TechnicianName);
-                }
-                _isAdministrator = Convert.ToBoolean(rows.Rows[0][0]);
-                _grantedOperations = new HashSet<string>(Convert.ToString(rows.Rows[0][1])
-                    .Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries));
+                throw new ApplicationErrorException(CommandErrorCode.UnknownTechnician, credentials.TechnicianName);
+            }
+        }
+
+        private DataRow TechnicianRow()
+        {
+            using (DBSession session = DBSession.OpenNew(_credentials).Connect())
+            {
+                DataTable rows = session.Query("SELECT IsAdministrator, Operations FROM TECHNICIAN WHERE Name = @p0", _credentials.TechnicianName);
+                return rows.Rows.Count == 0 ? null : rows.Rows[0];
             }
         }
 
         public bool IsAdministrator()
         {
-            return _isAdministrator;
+            return Convert.ToBoolean(TechnicianRow()["IsAdministrator"]);
         }
 
         public bool IsAuthorizedForExecution(SecurableOperation operation)
         {
-            return _isAdministrator || _grantedOperations.Contains(operation.Name);
+            DataRow row = TechnicianRow();
+            return Convert.ToBoolean(row["IsAdministrator"]) || Convert.ToString(row["Operations"])
+                .Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Contains(operation.Name);
         }
 
         public SecurableOperationCollection RegisteredOperations
