@@ -95,7 +95,7 @@ namespace DevExpress.XtraNavBar
     public class NavBarItem
     {
         private readonly AppearanceObject _appearance = new AppearanceObject();
-        private readonly LinkLabel _linkLabel = new LinkLabel { AutoSize = true, Padding = new Padding(4, 2, 0, 2), ImageAlign = ContentAlignment.MiddleLeft };
+        private readonly LinkLabel _linkLabel = new LinkLabel { AutoSize = true, Margin = new Padding(6, 2, 0, 2) };
         private NavBarItemLink _link;
 
         public event NavBarLinkEventHandler LinkClicked;
