@@ -992,7 +992,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Administration
     public class BrariVanSearchToolStripPanel : BrariVanToolStripPanel
     {
         private readonly BrariVanToolStrip _toolStrip = new BrariVanToolStrip { Text = "Search Toolbar" };
-        private readonly ToolStripTextBox _searchTextBox = new ToolStripTextBox { Name = "searchTextBox" };
+        private readonly ToolStripTextBox _searchTextBox = new SearchTextBox { Name = "searchTextBox" };
 
         public BrariVanSearchToolStripPanel(string settingsKey)
         {
@@ -1009,6 +1009,17 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Administration
             };
             _toolStrip.Items.AddRange(new ToolStripItem[] { new ToolStripLabel("Search:"), _searchTextBox, searchButton });
             Controls.Add(_toolStrip);
+        }
+
+        /// <summary>
+        /// A search box of a fixed width (Mono sizes a tool strip text box to nothing).
+        /// </summary>
+        private sealed class SearchTextBox : ToolStripTextBox
+        {
+            public override Size GetPreferredSize(Size constrainingSize)
+            {
+                return new Size(150, base.GetPreferredSize(constrainingSize).Height);
+            }
         }
 
         public EntitySearchItem SelectedEntitySearchItem { get; set; }
