@@ -47,8 +47,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
                 _trainingExplorer = trainingExplorer;
                 SetUpCommands();
 
-                // This subscription to a module-wide event is never removed here, so the module
-                // keeps this panel reachable after Dispose.
+                // This subscription to a module-wide event is removed in Dispose.
                 AdministrationAddIn.Instance.AdministrationModule.Events.UserChange +=
                     new EventHandler<UserChangeEventArgs>(Events_UserChange);
                 SetUpGrid();
@@ -98,6 +97,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
         {
             base.Dispose();
 
+            AdministrationAddIn.Instance.AdministrationModule.Events.UserChange -= new EventHandler<UserChangeEventArgs>(Events_UserChange);
             _trainingExplorer = null;
             if (trainingGrid != null)
             {
