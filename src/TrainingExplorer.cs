@@ -205,6 +205,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
 			bool userSelected = _trainingBrowser != null && _trainingBrowser.TrainingGrid.SelectedDataRowCount == 1;
 			Module.Commands["OpenUserCourseHistory"].Enabled = userSelected;
             Module.Commands["PrintCourseHistory"].Enabled = userSelected;
+            ExplorerCommands["SelectReport"].Enabled = userSelected;
             Module.Commands["EmailUser"].Enabled = userSelected;
             // Searching does not depend on a selection, so it stays enabled at all times.
             Module.Commands["SearchUsers"].Enabled = true;
