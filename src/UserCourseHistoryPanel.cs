@@ -283,6 +283,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
                 if (CourseEnrollments.Count == 1 && CourseEnrollments[0].Name == UndefinedCourseEnrollmentIdentifier)
                 {
                     CourseEnrollments.Clear();
+                    _startingSetOfCourseEnrollments.Clear();
                     courseHistoryGrid.RefreshData(null);
                 }
 
@@ -334,7 +335,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
                 _courseEnrollments.Add(emptyCourse);
             }
 
-            // Snapshot of the loaded list, taken after the placeholder is added;
+            // Snapshot of the loaded list, taken after the placeholder is added (SetUpGrid strips it from both);
             // NotifyAddInOfCourseEnrollmentChanges diffs against it to find added and removed
             // enrollments.
             _startingSetOfCourseEnrollments = new CourseEnrollmentCollection();
