@@ -106,8 +106,8 @@ namespace Training.Tests
 
         public static void Clean()
         {
-            Host.Sql("DELETE FROM TRAIHIST WHERE UserId BETWEEN 200 AND 299 OR CourseId BETWEEN 200 AND 299 OR CourseId IN (SELECT Id FROM COURSE WHERE Name LIKE 'New 2%')");
-            Host.Sql("DELETE FROM COURSE WHERE Id BETWEEN 200 AND 299 OR Name LIKE 'New 2%'");
+            Host.Sql("DELETE FROM TRAIHIST WHERE UserId BETWEEN 200 AND 299 OR CourseId BETWEEN 200 AND 299");
+            Host.Sql("DELETE FROM COURSE WHERE Id BETWEEN 200 AND 299");
             Host.Sql("DELETE FROM tiuser WHERE UserId BETWEEN 200 AND 299");
         }
     }
