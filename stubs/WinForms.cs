@@ -852,6 +852,22 @@ namespace BrariVan.Application.Framework.WinForms
             Controls.Add(_editor);
             Controls.Add(_label);
             _errorProvider.BlinkStyle = ErrorBlinkStyle.NeverBlink;
+            DataBindings.CollectionChanged += DataBindings_CollectionChanged;
+        }
+
+        /// <summary>
+        /// Mono's Binding drops the formattingEnabled argument of its constructors (the add-in's
+        /// bindings all pass true) and writes an empty value back as DBNull; as on .NET, a binding
+        /// formats its value and writes an empty value back as null.
+        /// </summary>
+        private static void DataBindings_CollectionChanged(object sender, CollectionChangeEventArgs e)
+        {
+            Binding binding = e.Element as Binding;
+            if (e.Action == CollectionChangeAction.Add && binding != null)
+            {
+                binding.FormattingEnabled = true;
+                binding.DataSourceNullValue = null;
+            }
         }
 
         public string Caption
