@@ -449,7 +449,8 @@ namespace BrariVan.Application.Framework.WinForms
         protected abstract void CloseCore();
 
         /// <summary>
-        /// Stops the observers following the commands.
+        /// Stops the observers following the commands; they stay in ExplorerCommandObservers, so an
+        /// explorer's own panels can still take their items off them after this.
         /// </summary>
         protected virtual void DisposeCore()
         {
@@ -457,7 +458,6 @@ namespace BrariVan.Application.Framework.WinForms
             {
                 observer.Dispose();
             }
-            _explorerCommandObservers.Clear();
         }
 
         /// <summary>
