@@ -47,8 +47,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
                 _trainingExplorer = trainingExplorer;
                 SetUpCommands();
 
-                // This subscription to a module-wide event is never removed here, so the module
-                // keeps this panel reachable after Dispose.
+                // This subscription to a module-wide event is removed in Dispose.
                 AdministrationAddIn.Instance.AdministrationModule.Events.UserChange +=
                     new EventHandler<UserChangeEventArgs>(Events_UserChange);
                 SetUpGrid();
@@ -91,13 +90,14 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
 
         /// <summary>
         /// Hides rather than overrides Dispose, so this runs only when called through a
-        /// TrainingBrowsePanel reference; base.Dispose runs first, then the explorer and grid
-        /// references are released.
+        /// TrainingBrowsePanel reference; base.Dispose runs first, then the user change subscription,
+        /// the explorer and grid references are released.
         /// </summary>
         public new void Dispose()
         {
             base.Dispose();
 
+            AdministrationAddIn.Instance.AdministrationModule.Events.UserChange -= new EventHandler<UserChangeEventArgs>(Events_UserChange);
             _trainingExplorer = null;
             if (trainingGrid != null)
             {
