@@ -34,7 +34,9 @@ namespace Training.Tests
         }
 
         /// <summary>
-        /// Runs the action on the UI thread and waits for it; its exception is rethrown.
+        /// Runs the action on the UI thread and waits for it; its exception is rethrown. Then the
+        /// messages it posted (closed windows) are handled, as a running program's loop would.
+        /// Modal forms still open after 20 s are closed and reported, so one hang fails one test.
         /// </summary>
         public static void Run(Action action)
         {
@@ -43,9 +45,25 @@ namespace Training.Tests
             {
                 UiThread.Work.Add(() =>
                 {
+                    System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer { Interval = 20000 };
+                    watchdog.Tick += delegate
+                    {
+                        watchdog.Interval = 500;
+                        Form[] open = Application.OpenForms.Cast<Form>().Where(f => f.Modal).Reverse().ToArray();
+                        UiThread.HandlerFailure = UiThread.HandlerFailure ?? new TimeoutException("Left open: " + string.Join(", ", open.Select(f => f.Text)));
+                        Array.ForEach(open, f => f.Close());
+                    };
+                    watchdog.Start();
                     try { action(); }
                     catch (Exception e) { failure = e; }
-                    finally { done.Set(); }
+                    finally
+                    {
+                        watchdog.Dispose();
+                        Application.DoEvents();
+                        failure = failure ?? UiThread.HandlerFailure;
+                        UiThread.HandlerFailure = null;
+                        done.Set();
+                    }
                 });
                 if (!done.Wait(TimeSpan.FromSeconds(60)))
                 {
@@ -61,6 +79,8 @@ namespace Training.Tests
         private static class UiThread
         {
             public static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
+
+            public static Exception HandlerFailure;
 
             static UiThread()
             {
@@ -109,6 +129,7 @@ namespace Training.Tests
         /// <summary>
         /// When a visible form that matches appears (a modal dialog shown later on this thread),
         /// runs the handler on it once. Call on the UI thread before the call that shows it.
+        /// A handler that fails closes the form; Run then rethrows the failure.
         /// </summary>
         public static void When(Func<Form, bool> match, Action<Form> handle)
         {
@@ -120,7 +141,12 @@ namespace Training.Tests
                 {
                     timer.Stop();
                     timer.Dispose();
-                    handle(form);
+                    try { handle(form); }
+                    catch (Exception e)
+                    {
+                        UiThread.HandlerFailure = UiThread.HandlerFailure ?? e;
+                        form.Close();
+                    }
                 }
             };
             timer.Start();
