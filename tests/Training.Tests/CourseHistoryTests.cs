@@ -27,8 +27,8 @@ namespace Training.Tests
         private static void Remove(UserDialog dialog, int enrollmentId, DialogResult answer)
         {
             Ui.Select(History(dialog), enrollmentId);
-            Host.Answer("Remove Course Enrollment", answer);
-            Ui.Click(dialog, "removeButton");
+            Drive.Expect("Remove Course Enrollment", answer);
+            Drive.Click(dialog, "removeButton");
         }
 
         private static void Press(DataGridView grid, int enrollmentId, Keys key)
@@ -43,7 +43,7 @@ namespace Training.Tests
             {
                 Host.Find<CheckBox>(d, "completedCheckBox").Checked = true;
                 Host.Find<BrariVanLabeledDateTimePicker>(d, "startDateTimePicker").EditValue = new DateTime(2031, 2, 3);
-                Ui.Click(d, "acceptButton");
+                Drive.Click(d, "acceptButton");
             });
             Press(History(dialog), enrollmentId, Keys.Enter);
         }
@@ -66,9 +66,9 @@ namespace Training.Tests
             string[] listed = null, none = null;
             Host.Run(() =>
             {
-                Ui.OpenHistory(201, d => { listed = Ui.Names(History(d)); Ui.Click(d, "cancelButton"); });
+                Ui.OpenHistory(201, d => { listed = Ui.Names(History(d)); Drive.Click(d, "cancelButton"); });
                 Host.Sql("DELETE FROM TRAIHIST WHERE UserId = 202");
-                Ui.OpenHistory(202, d => { none = Ui.Names(History(d)); Ui.Click(d, "cancelButton"); });
+                Ui.OpenHistory(202, d => { none = Ui.Names(History(d)); Drive.Click(d, "cancelButton"); });
             });
             Assert.Equal(new[] { "Course 202", "Course 201" }, listed);
             Assert.Empty(none);
@@ -84,7 +84,7 @@ namespace Training.Tests
             {
                 Ui.Add(d, 211);
                 listed = Ui.Names(History(d));
-                Ui.Click(d, "acceptButton");
+                Drive.Click(d, "acceptButton");
             }));
             Assert.Equal(new[] { "Course 211" }, listed);
             Assert.Equal(new[] { 211 }, Ui.Enrolled(211));
@@ -103,10 +103,10 @@ namespace Training.Tests
             {
                 Remove(d, 231, DialogResult.No);
                 afterNo = Ui.Names(History(d));
-                Host.Answer("Remove Course Enrollment", DialogResult.Yes);
+                Drive.Expect("Remove Course Enrollment", DialogResult.Yes);
                 Press(History(d), 232, Keys.Delete);
                 afterYes = Ui.Names(History(d));
-                Ui.Click(d, "acceptButton");
+                Drive.Click(d, "acceptButton");
             }));
             Assert.Equal(new[] { "Course 231", "Course 232" }, afterNo);
             Assert.Equal(new[] { "Course 231" }, afterYes);
@@ -122,7 +122,7 @@ namespace Training.Tests
             Host.Run(() => Ui.OpenHistory(241, d =>
             {
                 Complete(d, 241);
-                Ui.Click(d, "acceptButton");
+                Drive.Click(d, "acceptButton");
             }));
             Assert.Equal(new object[] { true, new DateTime(2031, 2, 3) }, Row(241, 241).Select(v => v is DateTime ? (object)((DateTime)v).Date : Convert.ToBoolean(v)));
         }
@@ -141,7 +141,7 @@ namespace Training.Tests
                 Ui.Add(d, 253);
                 Remove(d, 251, DialogResult.Yes);
                 Complete(d, 252);
-                Ui.Click(d, button);
+                Drive.Click(d, button);
             };
             int[] afterCancel = null;
             string[] reopened = null;
@@ -156,7 +156,7 @@ namespace Training.Tests
                 {
                     reopened = Ui.Names(History(d));
                     completedShown = History(d).Rows.Cast<DataGridViewRow>().Any(r => (bool)r.Cells["IsCompleted"].Value);
-                    Ui.Click(d, "cancelButton");
+                    Drive.Click(d, "cancelButton");
                 });
             });
             Assert.Equal(new[] { 251, 252 }, afterCancel);
@@ -185,14 +185,14 @@ namespace Training.Tests
             {
                 Host.Run(() =>
                 {
-                    Ui.OpenHistory(261, d => { Ui.Add(d, 261); Ui.Click(d, "acceptButton"); });
+                    Ui.OpenHistory(261, d => { Ui.Add(d, 261); Drive.Click(d, "acceptButton"); });
                     Assert.Equal(new[] { "Created Course 261" }, events);
                     events.Clear();
                     Ui.OpenHistory(261, d =>
                     {
                         Ui.Add(d, 262);
                         Remove(d, History(d).Rows.Cast<DataGridViewRow>().Select(r => (CourseEnrollment)r.DataBoundItem).Single(c => c.Name == "Course 261").Id, DialogResult.Yes);
-                        Ui.Click(d, "acceptButton");
+                        Drive.Click(d, "acceptButton");
                     });
                 });
             }
@@ -215,7 +215,7 @@ namespace Training.Tests
                 {
                     readOnly = d.ReadOnly;
                     Ui.Add(d, 271);
-                    Ui.Click(d, "acceptButton");
+                    Drive.Click(d, "acceptButton");
                 }));
             }
             Assert.True(readOnly);

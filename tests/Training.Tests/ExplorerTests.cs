@@ -149,7 +149,7 @@ namespace Training.Tests
                         {
                             title = d.Text;
                             tab = d.Controls.OfType<TabControl>().Single().SelectedTab.Name;
-                            Ui.Click(d, "cancelButton");
+                            Drive.Click(d, "cancelButton");
                         });
                         open();
                         Assert.Equal("Carl Dunn", title);

@@ -158,14 +158,6 @@ namespace Training.Tests
         }
 
         /// <summary>
-        /// Answers the next message box whose caption is the given one.
-        /// </summary>
-        public static void Answer(string caption, DialogResult result)
-        {
-            When(f => f.GetType().Name == "MessageBoxForm" && f.Text == caption, f => f.DialogResult = result);
-        }
-
-        /// <summary>
         /// Finds a control by name anywhere in the form.
         /// </summary>
         public static T Find<T>(Control parent, string name) where T : Control

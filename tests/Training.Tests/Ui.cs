@@ -51,11 +51,6 @@ namespace Training.Tests
             return ((ToolStripMenuItem)window.MainMenuStrip.Items[menu]).DropDownItems[key];
         }
 
-        public static void Click(Control parent, string button)
-        {
-            Host.Find<Button>(parent, button).PerformClick();
-        }
-
         /// <summary>
         /// Opens the user's course history as the explorer does and runs the handler on the dialog.
         /// </summary>
@@ -78,10 +73,10 @@ namespace Training.Tests
             Host.When<CourseListingDialog>(list =>
             {
                 Select(Grid(list, "courseGrid"), courseId);
-                Click(list, "acceptButton");
+                Drive.Click(list, "acceptButton");
             });
-            Host.When<CourseEnrollmentDialog>(d => Click(d, "acceptButton"));
-            Click(dialog, "addButton");
+            Host.When<CourseEnrollmentDialog>(d => Drive.Click(d, "acceptButton"));
+            Drive.Click(dialog, "addButton");
         }
 
         public static void User(int id)
