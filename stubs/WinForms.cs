@@ -857,8 +857,9 @@ namespace BrariVan.Application.Framework.WinForms
 
         /// <summary>
         /// Mono's Binding drops the formattingEnabled argument of its constructors (the add-in's
-        /// bindings all pass true) and writes an empty value back as DBNull; as on .NET, a binding
-        /// formats its value and writes an empty value back as null.
+        /// bindings all pass true), writes an empty value back as DBNull and parses no formatted
+        /// number; as on .NET, a binding formats its value, writes an empty value back as null and
+        /// parses a number in any style (a currency amount included).
         /// </summary>
         private static void DataBindings_CollectionChanged(object sender, CollectionChangeEventArgs e)
         {
@@ -867,6 +868,16 @@ namespace BrariVan.Application.Framework.WinForms
             {
                 binding.FormattingEnabled = true;
                 binding.DataSourceNullValue = null;
+                binding.Parse += Binding_Parse;
+            }
+        }
+
+        private static void Binding_Parse(object sender, ConvertEventArgs e)
+        {
+            decimal number;
+            if (e.DesiredType == typeof(decimal) && e.Value is string && decimal.TryParse((string)e.Value, NumberStyles.Any, CultureInfo.CurrentCulture, out number))
+            {
+                e.Value = number;
             }
         }
 

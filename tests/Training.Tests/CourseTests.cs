@@ -119,7 +119,7 @@ namespace Training.Tests
                         shown.AddRange(new[] { location.SelectedItem, instructor.SelectedItem, date.EditValue }.Select(Convert.ToString));
                         shown.AddRange(((IEnumerable)instructor.DataSource).Cast<object>().Select(Convert.ToString));
 
-                        string[] values = { "B Ten Two", "555-0200", "34", "555-0299", "Seminar", "45", "Evenings", "Bo Ray", "Advanced" };
+                        string[] values = { "B Ten Two", "555-0200", "34", "555-0299", "Seminar", 45m.ToString("C2"), "Evenings", "Bo Ray", "Advanced" };
                         for (int i = 0; i < boxes.Length; i++)
                         {
                             Drive.Box(dialog, boxes[i]).Text = values[i];
