@@ -165,7 +165,6 @@ namespace Training.Tests
         {
             Host.Run(() =>
             {
-                Ui.OpenExplorer().Close();
                 Ui.User(201);
                 using (MainWindow window = Ui.OpenExplorer())
                 {
