@@ -250,11 +250,6 @@ namespace BrariVan.Application.Framework.AOM
                 .Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Contains(operation.Name);
         }
 
-        public SecurableOperationCollection RegisteredOperations
-        {
-            get { return _registeredOperations; }
-        }
-
         public void RegisterSecurableOperations(SecurableOperationCollection operations)
         {
             _registeredOperations.AddRange(operations.Where(o => !_registeredOperations.Any(r => r.Name == o.Name)));

@@ -93,11 +93,6 @@ namespace BrariVan.Core.DataAccess
             Dispose();
         }
 
-        public bool HasPendingWrites
-        {
-            get { return _pendingWrites.Count > 0; }
-        }
-
         /// <summary>
         /// Queues a write for SaveChanges.
         /// </summary>

@@ -541,11 +541,6 @@ namespace BrariVan.Application.Framework.WinForms
             get { return _toolbarArea; }
         }
 
-        public CommandBarCollection CommandBars
-        {
-            get { return _commandBars; }
-        }
-
         /// <summary>
         /// The explorer of the chosen module, or null.
         /// </summary>
