@@ -667,6 +667,22 @@ namespace BrariVan.Application.Framework.AOM
             }
         }
 
+        /// <summary>
+        /// Runs a read on a new session of the signed-in database, then closes the session.
+        /// </summary>
+        protected static T ReadOnNewSession<T>(Func<DBSession, T> read)
+        {
+            DBSession session = DBSession.OpenNew(TDE.Credentials);
+            try
+            {
+                return read(session.Connect());
+            }
+            finally
+            {
+                session.Close();
+            }
+        }
+
         public abstract object Clone();
 
         protected void CloneProperties(ApplicationCommand clone)
@@ -738,15 +754,7 @@ namespace BrariVan.Application.Framework.AOM
         /// </summary>
         public object RefreshInfoObject(int id)
         {
-            DBSession session = DBSession.OpenNew(TDE.Credentials);
-            try
-            {
-                return GetInfoObject(session.Connect(), id);
-            }
-            finally
-            {
-                session.Close();
-            }
+            return ReadOnNewSession(session => GetInfoObject(session, id));
         }
 
         protected virtual object GetInfoObject(DBSession dbSession, int id)
@@ -802,28 +810,12 @@ namespace BrariVan.Application.Framework.AOM
 
         protected TBOM RetrieveBOMObject(TInfo info)
         {
-            DBSession session = DBSession.OpenNew(TDE.Credentials);
-            try
-            {
-                return GetBOMObject(session.Connect(), info);
-            }
-            finally
-            {
-                session.Close();
-            }
+            return ReadOnNewSession(session => GetBOMObject(session, info));
         }
 
         protected TInfo RetrieveInfoObject(int id)
         {
-            DBSession session = DBSession.OpenNew(TDE.Credentials);
-            try
-            {
-                return GetInfoObject(session.Connect(), id);
-            }
-            finally
-            {
-                session.Close();
-            }
+            return ReadOnNewSession(session => GetInfoObject(session, id));
         }
 
         protected abstract TBOM GetBOMObject(DBSession dbSession, TInfo info);
