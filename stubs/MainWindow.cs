@@ -195,7 +195,18 @@ namespace BrariVan.Application.Framework.WinForms
         public Keys ShortcutKeys
         {
             get { return WindowsTag.ShortcutKeys; }
-            set { WindowsTag.ShortcutKeys = value; }
+            set
+            {
+                WindowsTag.ShortcutKeys = value;
+                // Mono's Windows Forms takes an item's shortcut only when it is added to a drop-down: add it again.
+                ToolStrip owner = WindowsTag.Owner;
+                if (owner != null)
+                {
+                    int index = owner.Items.IndexOf(WindowsTag);
+                    owner.Items.Remove(WindowsTag);
+                    owner.Items.Insert(index, WindowsTag);
+                }
+            }
         }
 
         public MenuBarItem this[string key]

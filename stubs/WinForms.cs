@@ -674,12 +674,38 @@ namespace BrariVan.Application.Framework.WinForms
 
         private void Reload()
         {
+            DataTable fresh;
             using (DBSession session = DBSession.OpenNew(_credentials).Connect())
             {
                 string sql = "SELECT * FROM " + View.TableName + (View.MaxRows > 0 ? " LIMIT " + View.MaxRows : string.Empty);
-                _table = session.Query(sql);
+                fresh = session.Query(sql);
             }
-            _grid.DataSource = _table;
+            if (_table == null)
+            {
+                _table = fresh;
+                _grid.DataSource = _table;
+                return;
+            }
+            // Refreshed in place, row by row by the view's key (else its first column), so the columns and the selected row stay.
+            string key = View.PrimaryKeyField ?? _table.Columns[0].ColumnName;
+            Dictionary<object, DataRow> rows = _table.Rows.Cast<DataRow>().ToDictionary(r => r[key]);
+            foreach (DataRow row in fresh.Rows)
+            {
+                DataRow old;
+                if (!rows.TryGetValue(row[key], out old))
+                {
+                    _table.Rows.Add(row.ItemArray);
+                }
+                else if (rows.Remove(row[key]) && !old.ItemArray.SequenceEqual(row.ItemArray))
+                {
+                    old.ItemArray = row.ItemArray;
+                }
+            }
+            foreach (DataRow gone in rows.Values)
+            {
+                _table.Rows.Remove(gone);
+            }
+            _grid.AutoResizeColumns();
         }
 
         private void HideHiddenFields()
@@ -729,7 +755,7 @@ namespace BrariVan.Application.Framework.WinForms
         }
 
         /// <summary>
-        /// Reloads the grid (the table, or the bound list's items).
+        /// Reloads the grid in place (the table, or the bound list's items).
         /// </summary>
         public void RefreshData(int[] ids)
         {

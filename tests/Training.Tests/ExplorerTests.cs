@@ -161,7 +161,7 @@ namespace Training.Tests
         }
 
         [Fact]
-        public void UserDeletedInAdministrationLeavesTheGridAndSelection()
+        public void UserEditedInAdministrationKeepsTheSelectionAndUserDeletedLeavesTheGridAndSelection()
         {
             Host.Run(() =>
             {
@@ -171,6 +171,11 @@ namespace Training.Tests
                     DataGridView grid = Ui.Grid(window, "trainingGrid");
                     Ui.Select(grid, 201);
                     User user = ((TrainingExplorer)window.Explorer).GetUser();
+                    Host.Sql("UPDATE tiuser SET FullName = 'Renamed User' WHERE UserId = 201");
+
+                    AdministrationAddIn.Instance.AdministrationModule.Events.OnUserChange(this, user, EditableObjectChangeType.Edit);
+
+                    Assert.Equal("Renamed User", ((DataRowView)grid.SelectedRows.Cast<DataGridViewRow>().Single().DataBoundItem)["FullName"]);
                     Ui.Clean();
 
                     AdministrationAddIn.Instance.AdministrationModule.Events.OnUserChange(this, user, EditableObjectChangeType.Delete);
