@@ -695,8 +695,10 @@ namespace BrariVan.Application.Framework.WinForms
                 if (!rows.TryGetValue(row[key], out old))
                 {
                     _table.Rows.Add(row.ItemArray);
+                    continue;
                 }
-                else if (rows.Remove(row[key]) && !old.ItemArray.SequenceEqual(row.ItemArray))
+                rows.Remove(row[key]);
+                if (!old.ItemArray.SequenceEqual(row.ItemArray))
                 {
                     old.ItemArray = row.ItemArray;
                 }
