@@ -18,7 +18,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
 		/// Must match a column the grid exposes for SelectedValue; the grid's view definition keys
 		/// and hides "Id".
 		/// </summary>
-		private const string CourseIdFieldName = "ID";
+		private const string CourseIdFieldName = "Id";
 		private TrainingCourse m_course;
 		private DBSession m_dbSession;
 		private CommandObserverCollection m_commandObservers;
@@ -112,11 +112,11 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
 					int selectedCourseId = ( int ) courseGrid.SelectedValue( CourseIdFieldName );
 					TrainingAddIn addin = ( TrainingAddIn ) TDE.AddIns[ TrainingAddIn.Key ];
 
-					// The connected session replaces the local variable, so the finally block
-					// closes whichever session the using block produced.
-					using ( dbSession = dbSession.Connect() )
+					// The connected session is kept apart from the opened one, which the finally block
+					// closes.
+					using ( DBSession connectedDbSession = dbSession.Connect() )
 					{
-						m_course = addin.TrainingModule.Service.GetTrainingCourse( dbSession, selectedCourseId );
+						m_course = addin.TrainingModule.Service.GetTrainingCourse( connectedDbSession, selectedCourseId );
 					}
 
 					DialogResult = DialogResult.OK;

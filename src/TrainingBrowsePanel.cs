@@ -97,7 +97,6 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
         {
             base.Dispose();
 
-            AdministrationAddIn.Instance.AdministrationModule.Events.UserChange -= new EventHandler<UserChangeEventArgs>(Events_UserChange);
             _trainingExplorer = null;
             if (trainingGrid != null)
             {
@@ -219,6 +218,10 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _trainingExplorer != null)
+            {
+                AdministrationAddIn.Instance.AdministrationModule.Events.UserChange -= new EventHandler<UserChangeEventArgs>(Events_UserChange);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

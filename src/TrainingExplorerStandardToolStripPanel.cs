@@ -145,6 +145,13 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
 
         protected override void Dispose(bool disposing)
         {
+            // Disposed through its parent or an IDisposable reference, the panel still runs the
+            // tear-down steps, which end in the base disposal.
+            if (disposing && _trainingExplorer != null)
+            {
+                Dispose();
+                return;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -43,11 +43,12 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
         }
 
         /// <summary>
-        /// Clears only the course change subscribers; enrollment change subscribers stay attached.
+        /// Clears the course and enrollment change subscribers.
         /// </summary>
         public void Dispose()
         {
             TrainingCourseChange = null;
+            CourseEnrollmentChange = null;
         }
     }
 }

@@ -13,6 +13,11 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _commandObservers != null)
+            {
+                _commandObservers.Dispose();
+                _commandObservers = null;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

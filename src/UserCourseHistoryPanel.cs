@@ -73,7 +73,8 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
 
         /// <summary>
         /// Hides the base Dispose rather than overriding it, so this cleanup runs only when called
-        /// on a reference typed as UserCourseHistoryPanel.
+        /// on a reference typed as UserCourseHistoryPanel; the command observers are also released
+        /// by Dispose(bool).
         /// </summary>
         public new void Dispose()
         {
