@@ -112,11 +112,11 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
 					int selectedCourseId = ( int ) courseGrid.SelectedValue( CourseIdFieldName );
 					TrainingAddIn addin = ( TrainingAddIn ) TDE.AddIns[ TrainingAddIn.Key ];
 
-					// The connected session is kept apart from the opened one, which the finally block
-					// closes.
-					using ( DBSession connectedDbSession = dbSession.Connect() )
+					// The connected session replaces the local variable, so the finally block
+					// closes whichever session the using block produced.
+					using ( dbSession = dbSession.Connect() )
 					{
-						m_course = addin.TrainingModule.Service.GetTrainingCourse( connectedDbSession, selectedCourseId );
+						m_course = addin.TrainingModule.Service.GetTrainingCourse( dbSession, selectedCourseId );
 					}
 
 					DialogResult = DialogResult.OK;
