@@ -73,18 +73,12 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
 
         /// <summary>
         /// Hides the base Dispose rather than overriding it, so this cleanup runs only when called
-        /// on a reference typed as UserCourseHistoryPanel; the command observers are also released
-        /// by Dispose(bool).
+        /// on a reference typed as UserCourseHistoryPanel; the command observers are released by
+        /// Dispose(bool), which base.Dispose runs.
         /// </summary>
         public new void Dispose()
         {
             base.Dispose();
-
-            if (_commandObservers != null)
-            {
-                _commandObservers.Dispose();
-                _commandObservers = null;
-            }
 
             if (_deleteCommand != null)
             {
