@@ -132,9 +132,9 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
                 return;
 
             //Module commands
-            parentForm.ApplyMetadata(openToolStripMenuItem, 1882);
-            parentForm.ApplyMetadata(printToolStripMenuItem, 3852);
-            parentForm.ApplyMetadata(emailUserToolStripMenuItem, 3420);
+            parentForm.ApplyMetadata(openToolStripMenuItem, TrainingMenuBarKeys.OpenId);
+            parentForm.ApplyMetadata(printToolStripMenuItem, TrainingMenuBarKeys.PrintReportId);
+            parentForm.ApplyMetadata(emailUserToolStripMenuItem, TrainingMenuBarKeys.EmailUserId);
         }
 
         #endregion Operations
@@ -236,20 +236,20 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            BrariVan.Application.Framework.WinForms.MetadataContainer PanelMetadata12 = new BrariVan.Application.Framework.WinForms.MetadataContainer();
-            BrariVan.Application.Framework.WinForms.MetadataLinkableContainer PanelMetadata13 = new BrariVan.Application.Framework.WinForms.MetadataLinkableContainer();
-            BrariVan.Application.Framework.WinForms.ViewDefinition ViewDefinition12 = new BrariVan.Application.Framework.WinForms.ViewDefinition();
-            BrariVan.Application.Framework.WinForms.FieldObject FieldObject20 = new BrariVan.Application.Framework.WinForms.FieldObject();
-            BrariVan.Application.Framework.WinForms.FieldObject FieldObject21 = new BrariVan.Application.Framework.WinForms.FieldObject();
-            BrariVan.Application.Framework.WinForms.FieldObject FieldObject22 = new BrariVan.Application.Framework.WinForms.FieldObject();
-            BrariVan.Application.Framework.WinForms.FieldObject FieldObject23 = new BrariVan.Application.Framework.WinForms.FieldObject();
-            BrariVan.Application.Framework.WinForms.FieldObject FieldObject24 = new BrariVan.Application.Framework.WinForms.FieldObject();
-            BrariVan.Application.Framework.WinForms.FieldObject FieldObject25 = new BrariVan.Application.Framework.WinForms.FieldObject();
-            BrariVan.Application.Framework.WinForms.FieldObject FieldObject26 = new BrariVan.Application.Framework.WinForms.FieldObject();
-            BrariVan.Application.Framework.WinForms.MetadataLinkableContainer PanelMetadata14 = new BrariVan.Application.Framework.WinForms.MetadataLinkableContainer();
-            BrariVan.Application.Framework.WinForms.MetadataLinkableContainer PanelMetadata15 = new BrariVan.Application.Framework.WinForms.MetadataLinkableContainer();
-            BrariVan.Application.Framework.WinForms.MetadataLinkableContainer PanelMetadata16 = new BrariVan.Application.Framework.WinForms.MetadataLinkableContainer();
-            BrariVan.Application.Framework.WinForms.MetadataContainer NameMetadata1 = new BrariVan.Application.Framework.WinForms.MetadataContainer();
+            BrariVan.Application.Framework.WinForms.MetadataContainer metadataContainer1 = new BrariVan.Application.Framework.WinForms.MetadataContainer();
+            BrariVan.Application.Framework.WinForms.MetadataLinkableContainer metadataLinkableContainer1 = new BrariVan.Application.Framework.WinForms.MetadataLinkableContainer();
+            BrariVan.Application.Framework.WinForms.ViewDefinition viewDefinition1 = new BrariVan.Application.Framework.WinForms.ViewDefinition();
+            BrariVan.Application.Framework.WinForms.FieldObject fieldObject1 = new BrariVan.Application.Framework.WinForms.FieldObject();
+            BrariVan.Application.Framework.WinForms.FieldObject fieldObject2 = new BrariVan.Application.Framework.WinForms.FieldObject();
+            BrariVan.Application.Framework.WinForms.FieldObject fieldObject3 = new BrariVan.Application.Framework.WinForms.FieldObject();
+            BrariVan.Application.Framework.WinForms.FieldObject fieldObject4 = new BrariVan.Application.Framework.WinForms.FieldObject();
+            BrariVan.Application.Framework.WinForms.FieldObject fieldObject5 = new BrariVan.Application.Framework.WinForms.FieldObject();
+            BrariVan.Application.Framework.WinForms.FieldObject fieldObject6 = new BrariVan.Application.Framework.WinForms.FieldObject();
+            BrariVan.Application.Framework.WinForms.FieldObject fieldObject7 = new BrariVan.Application.Framework.WinForms.FieldObject();
+            BrariVan.Application.Framework.WinForms.MetadataLinkableContainer metadataLinkableContainer2 = new BrariVan.Application.Framework.WinForms.MetadataLinkableContainer();
+            BrariVan.Application.Framework.WinForms.MetadataLinkableContainer metadataLinkableContainer3 = new BrariVan.Application.Framework.WinForms.MetadataLinkableContainer();
+            BrariVan.Application.Framework.WinForms.MetadataLinkableContainer metadataLinkableContainer4 = new BrariVan.Application.Framework.WinForms.MetadataLinkableContainer();
+            BrariVan.Application.Framework.WinForms.MetadataContainer metadataContainer2 = new BrariVan.Application.Framework.WinForms.MetadataContainer();
             this.openToolStripMenuItem = new BrariVan.Application.Framework.WinForms.BrariVanToolStripMenuItem();
             this.printToolStripMenuItem = new BrariVan.Application.Framework.WinForms.BrariVanToolStripMenuItem();
             this.emailUserToolStripMenuItem = new BrariVan.Application.Framework.WinForms.BrariVanToolStripMenuItem();
@@ -289,11 +289,11 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
             this.trainingGrid.ContextMenuStrip = this.trainingGridContextMenuStrip;
             this.trainingGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.trainingGrid.Location = new System.Drawing.Point(0, 0);
-            PanelMetadata12.ComponentName = "internalMenuStrip";
-            PanelMetadata13.ComponentName = null;
-            PanelMetadata13.Id = -1;
-            PanelMetadata12.MetadataIds.Add(PanelMetadata13);
-            this.trainingGrid.MetadataIds.Add(PanelMetadata12);
+            metadataContainer1.ComponentName = "internalMenuStrip";
+            metadataLinkableContainer1.ComponentName = null;
+            metadataLinkableContainer1.Id = -1;
+            metadataContainer1.MetadataIds.Add(metadataLinkableContainer1);
+            this.trainingGrid.MetadataIds.Add(metadataContainer1);
             this.trainingGrid.MultiSelect = false;
             this.trainingGrid.Name = "trainingGrid";
             this.trainingGrid.PreviewPaneLocation = BrariVan.Application.Framework.WinForms.PreviewLocation.Right;
@@ -303,24 +303,24 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
             this.trainingGrid.ShowStatus = true;
             this.trainingGrid.Size = new System.Drawing.Size(502, 369);
             this.trainingGrid.TabIndex = 0;
-            ViewDefinition12.HiddenFields.Add(FieldObject20);
-            FieldObject20.FieldName = "LanguageID";
-            ViewDefinition12.HiddenFields.Add(FieldObject21);
-            FieldObject21.FieldName = "Password";
-            ViewDefinition12.HiddenFields.Add(FieldObject22);
-            FieldObject22.FieldName = "PASSWORDFLAGS";
-            ViewDefinition12.HiddenFields.Add(FieldObject23);
-            FieldObject23.FieldName = "SelfServiceAccess";
-            ViewDefinition12.HiddenFields.Add(FieldObject24);
-            FieldObject24.FieldName = "SessionID";
-            ViewDefinition12.HiddenFields.Add(FieldObject25);
-            FieldObject25.FieldName = "SID";
-            ViewDefinition12.KeyFields.Add(FieldObject26);
-            FieldObject26.FieldName = "UserId";
-            FieldObject26.IsPrimaryKey = true;
-            ViewDefinition12.MaxRows = 5000;
-            ViewDefinition12.TableName = "tiuser";
-            this.trainingGrid.ViewDefinitions.Add(ViewDefinition12);
+            viewDefinition1.HiddenFields.Add(fieldObject1);
+            fieldObject1.FieldName = "LanguageID";
+            viewDefinition1.HiddenFields.Add(fieldObject2);
+            fieldObject2.FieldName = "Password";
+            viewDefinition1.HiddenFields.Add(fieldObject3);
+            fieldObject3.FieldName = "PASSWORDFLAGS";
+            viewDefinition1.HiddenFields.Add(fieldObject4);
+            fieldObject4.FieldName = "SelfServiceAccess";
+            viewDefinition1.HiddenFields.Add(fieldObject5);
+            fieldObject5.FieldName = "SessionID";
+            viewDefinition1.HiddenFields.Add(fieldObject6);
+            fieldObject6.FieldName = "SID";
+            viewDefinition1.KeyFields.Add(fieldObject7);
+            fieldObject7.FieldName = "UserId";
+            fieldObject7.IsPrimaryKey = true;
+            viewDefinition1.MaxRows = 5000;
+            viewDefinition1.TableName = "tiuser";
+            this.trainingGrid.ViewDefinitions.Add(viewDefinition1);
             this.trainingGrid.ViewKey = "TrainingBrowse.TrainingBrowseGrid";
             this.trainingGrid.DoubleClick += new System.EventHandler(this.trainingGrid_DoubleClick);
             this.trainingGrid.KeyUp += new System.Windows.Forms.KeyEventHandler(this.trainingGrid_KeyUp);
@@ -333,18 +333,18 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
             this.openToolStripMenuItem,
             this.printToolStripMenuItem,
             this.emailUserToolStripMenuItem});
-            PanelMetadata14.ComponentName = null;
-            PanelMetadata14.Id = 1882;
-            PanelMetadata14.ThisComponent = this.openToolStripMenuItem;
-            PanelMetadata15.ComponentName = null;
-            PanelMetadata15.Id = 3852;
-            PanelMetadata15.ThisComponent = this.printToolStripMenuItem;
-            PanelMetadata16.ComponentName = null;
-            PanelMetadata16.Id = 3420;
-            PanelMetadata16.ThisComponent = this.emailUserToolStripMenuItem;
-            this.trainingGridContextMenuStrip.MetadataIds.Add(PanelMetadata14);
-            this.trainingGridContextMenuStrip.MetadataIds.Add(PanelMetadata15);
-            this.trainingGridContextMenuStrip.MetadataIds.Add(PanelMetadata16);
+            metadataLinkableContainer2.ComponentName = null;
+            metadataLinkableContainer2.Id = 1882;
+            metadataLinkableContainer2.ThisComponent = this.openToolStripMenuItem;
+            metadataLinkableContainer3.ComponentName = null;
+            metadataLinkableContainer3.Id = 3852;
+            metadataLinkableContainer3.ThisComponent = this.printToolStripMenuItem;
+            metadataLinkableContainer4.ComponentName = null;
+            metadataLinkableContainer4.Id = 3420;
+            metadataLinkableContainer4.ThisComponent = this.emailUserToolStripMenuItem;
+            this.trainingGridContextMenuStrip.MetadataIds.Add(metadataLinkableContainer2);
+            this.trainingGridContextMenuStrip.MetadataIds.Add(metadataLinkableContainer3);
+            this.trainingGridContextMenuStrip.MetadataIds.Add(metadataLinkableContainer4);
             this.trainingGridContextMenuStrip.Name = "trainingGridContextMenuStrip";
             this.trainingGridContextMenuStrip.Size = new System.Drawing.Size(153, 92);
             // 
@@ -353,10 +353,10 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.trainingGrid);
-            NameMetadata1.ComponentName = "BrariVanGrid";
-            NameMetadata1.MetadataIds.Add(PanelMetadata12);
-            NameMetadata1.ThisComponent = this.trainingGrid;
-            this.MetadataIds.Add(NameMetadata1);
+            metadataContainer2.ComponentName = "BrariVanGrid";
+            metadataContainer2.MetadataIds.Add(metadataContainer1);
+            metadataContainer2.ThisComponent = this.trainingGrid;
+            this.MetadataIds.Add(metadataContainer2);
             this.Name = "TrainingBrowsePanel";
             this.Size = new System.Drawing.Size(502, 369);
             this.ConsolidateMetadataIds();
