@@ -267,24 +267,24 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
 			{
 				// The position arguments 1, 2 and 3 keep Open, the separator and Print Report in
 				// that order at the top of the File menu.
-				MenuBarItem openReportMenuItem = fileMenu.Add("File.Open", 1882, 1, Resources.Open_16x16);
+				MenuBarItem openCourseHistoryMenuItem = fileMenu.Add("File.Open", TrainingMenuBarKeys.OpenId, 1, Resources.Open_16x16);
 				// Linking the item's observer to the command makes the menu item follow the
 				// command's enabled state.
-				ExplorerCommandObservers["OpenUserCourseHistory"].Add(openReportMenuItem.CommandObserver);
-				openReportMenuItem.Click += new EventHandler<ItemEventArgs>(openCourseHistoryMenuItem_Click);
-				openReportMenuItem.ShortcutKeys = Keys.O | Keys.Control;
+				ExplorerCommandObservers["OpenUserCourseHistory"].Add(openCourseHistoryMenuItem.CommandObserver);
+				openCourseHistoryMenuItem.Click += new EventHandler<ItemEventArgs>(openCourseHistoryMenuItem_Click);
+				openCourseHistoryMenuItem.ShortcutKeys = Keys.O | Keys.Control;
 
 				fileMenu.AddSeparator("OpenPrintSeparator", 2);
 				
-				MenuBarItem printReportMenuItem = fileMenu.Add("File.PrintReport", 3852, 3, Resources.print_course_history);
+				MenuBarItem printReportMenuItem = fileMenu.Add("File.PrintReport", TrainingMenuBarKeys.PrintReportId, 3, Resources.print_course_history);
 				ExplorerCommandObservers["SelectReport"].Add(printReportMenuItem.CommandObserver);
 				printReportMenuItem.Click += new EventHandler<ItemEventArgs>(selectReportMenuItem_Click);
 			}
 			else
 			{
-				MenuBarItem openReportMenuItem = fileMenu["File.Open"];
-				ExplorerCommandObservers["OpenUserCourseHistory"].Remove(openReportMenuItem.CommandObserver);
-				openReportMenuItem.Click -= new EventHandler<ItemEventArgs>(openCourseHistoryMenuItem_Click);
+				MenuBarItem openCourseHistoryMenuItem = fileMenu["File.Open"];
+				ExplorerCommandObservers["OpenUserCourseHistory"].Remove(openCourseHistoryMenuItem.CommandObserver);
+				openCourseHistoryMenuItem.Click -= new EventHandler<ItemEventArgs>(openCourseHistoryMenuItem_Click);
 				fileMenu.Remove("File.Open");
 
 				fileMenu.Remove("OpenPrintSeparator");
@@ -303,7 +303,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
 
 			if (doAdd)
 			{
-                MenuBarItem emailUserMenuItem = editMenu.Add("Edit.EmailUser", 3420, 1, Resources.emailuser_16x16);
+                MenuBarItem emailUserMenuItem = editMenu.Add("Edit.EmailUser", TrainingMenuBarKeys.EmailUserId, 1, Resources.emailuser_16x16);
                 ExplorerCommandObservers["EmailUser"].Add(emailUserMenuItem.CommandObserver);
                 emailUserMenuItem.Click += new EventHandler<ItemEventArgs>(emailUserMenuItem_Click);
                 emailUserMenuItem.ShortcutKeys = Keys.E | Keys.Control;
@@ -363,10 +363,10 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
 			{
 				toolsMenu.AddSeparator("SearchSeparator");
 
-				MenuBarItem searchGroupsMenuItem = toolsMenu.Add("Tools.Search", 536, Resources.search_16x16);
-                ExplorerCommandObservers["SearchUsers"].Add(searchGroupsMenuItem.CommandObserver);
-                searchGroupsMenuItem.Click += new EventHandler<ItemEventArgs>(searchTrainingMenuItem_Click);
-                searchGroupsMenuItem.ShortcutKeys = Keys.F | Keys.Control;
+				MenuBarItem searchUsersMenuItem = toolsMenu.Add("Tools.Search", TrainingMenuBarKeys.SearchUsersId, Resources.search_16x16);
+                ExplorerCommandObservers["SearchUsers"].Add(searchUsersMenuItem.CommandObserver);
+                searchUsersMenuItem.Click += new EventHandler<ItemEventArgs>(searchTrainingMenuItem_Click);
+                searchUsersMenuItem.ShortcutKeys = Keys.F | Keys.Control;
 			}
 			else
 			{
