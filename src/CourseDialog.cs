@@ -160,7 +160,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
             AdministrationHelperMethods.BindLocationInfos(this);
 
             // Ensure that this value is always shown even if it is not in the list
-            EnsureValueIsInList(LocationInfoCollection, (object) _course.Location);
+            EnsureValueIsInList(LocationInfoCollection, _course.Location);
         }
 
         private void BindTechnicianList()
@@ -173,7 +173,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
             instructorComboBox.DataSource = _technicians;
 
             // Ensure that the value is shown even if it is not part of the list (i.e. the technician may no longer exist)
-            EnsureValueIsInList(_technicians, (object) Technician);
+            EnsureValueIsInList(_technicians, Technician);
         }
 
         #endregion Private Methods

@@ -234,8 +234,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
             }
             else
             {
-                TrainingExplorer trainingExplorer = new TrainingExplorer(this, commandBars);
-                return trainingExplorer;
+                return new TrainingExplorer(this, commandBars);
             }
         }
 

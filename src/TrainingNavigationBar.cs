@@ -86,11 +86,11 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Training
             // Task group and items
             BrariVanNavBarGroup tasksGroup = BuildNavBarGroup("tasksNavBarGroup", "Tasks", 427, trainingBrowseNavBar);
             tasksGroup.Expanded = true;
-            _openNavBarItem = BuildNavBarItem("openNavBarItem", "Open Course History", (Image)Resources.Open_16x16, OpenMetadataId, trainingBrowseNavBar, tasksGroup);
+            _openNavBarItem = BuildNavBarItem("openNavBarItem", "Open Course History", Resources.Open_16x16, OpenMetadataId, trainingBrowseNavBar, tasksGroup);
             _openNavBarItem.LinkClicked += new NavBarLinkEventHandler(_openNavBarItem_LinkClicked);
-            _printNavBarItem = BuildNavBarItem("printNavBarItem", "Print Course History", (Image)Resources.print_course_history, PrintMetadataId, trainingBrowseNavBar, tasksGroup);
+            _printNavBarItem = BuildNavBarItem("printNavBarItem", "Print Course History", Resources.print_course_history, PrintMetadataId, trainingBrowseNavBar, tasksGroup);
             _printNavBarItem.LinkClicked += new NavBarLinkEventHandler(_printNavBarItem_LinkClicked);
-            _emailUserNavBarItem = BuildNavBarItem("emailUserNavBarItem", "Email User", (Image)Resources.emailuser_16x16, EmailUserMetadataId, trainingBrowseNavBar, tasksGroup);
+            _emailUserNavBarItem = BuildNavBarItem("emailUserNavBarItem", "Email User", Resources.emailuser_16x16, EmailUserMetadataId, trainingBrowseNavBar, tasksGroup);
             _emailUserNavBarItem.LinkClicked += new NavBarLinkEventHandler(_emailUserNavBarItem_LinkClicked);
 
             // See also group and items
